@@ -1,0 +1,128 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class Turn_Manager : MonoBehaviour
+{
+    public bool gameStarted;
+
+    [Tooltip("1 for Red, 2 for blue, 3 for green, 4 for yellow")]
+    public byte currentTurn;
+
+    public Game_Manager gm;
+
+    public Text diceOutputText;
+    public Text turnTXT;
+
+    public Button rollDiceBTN;
+
+
+    private void OnEnable()
+    {
+        currentTurn = 1;
+    }
+
+
+    private void Update()
+    {
+        if (gameStarted)
+        {
+            if (currentTurn == 5)
+            {
+                currentTurn = 1;
+            }
+
+            if (!gm.redTaken || gm.redPlayer.currentStatus == Turn_Synchronization.typeOfTurns.won)
+            {
+                if (currentTurn == 1)
+                {
+                    currentTurn = 2;
+                }
+            }
+
+            if (!gm.blueTaken || gm.bluePlayer.currentStatus == Turn_Synchronization.typeOfTurns.won)
+            {
+                if (currentTurn == 2)
+                {
+                    currentTurn = 3;
+                }
+            }
+
+            if (!gm.greenTaken || gm.greenPlayer.currentStatus == Turn_Synchronization.typeOfTurns.won)
+            {
+                if (currentTurn == 3)
+                {
+                    currentTurn = 4;
+                }
+            }
+
+            if (!gm.yellowTaken || gm.yellowPlayer.currentStatus == Turn_Synchronization.typeOfTurns.won)
+            {
+                if (currentTurn == 4)
+                {
+                    currentTurn = 1;
+                }
+            }
+        }
+    }
+
+    public void CallEndTurn(float f)
+    {
+        Invoke("EndTurn", f);
+    }
+
+    void EndTurn()
+    {
+        Debug.Log("Ending Turn");
+        currentTurn = (byte)(currentTurn + 1);
+        Debug.Log(currentTurn + "'s turn");
+    }
+
+    public void CallRepeatTurn(float f)
+    {
+        Invoke("RepeatTurn", f);
+    }
+
+    void RepeatTurn()
+    {
+        Debug.Log("\nRepeating last turn");
+
+        foreach (Turn_Synchronization ts in FindObjectsOfType<Turn_Synchronization>())
+        {
+            if (ts.photonView.isMine && ts.ns.syncColor == currentTurn)
+            {
+                ts.MinorReset();
+            }
+        }
+    }
+
+    public void AllowRollDice(bool flag)
+    {
+        rollDiceBTN.interactable = flag;
+    }
+
+    public void StartDiceAnimation()
+    {
+        rollDiceBTN.GetComponent<Animator>().enabled = true;
+        rollDiceBTN.GetComponent<Dice_NW_Animation>().syncRolling = true;
+    }
+
+    public void StopDiceAnimation()
+    {
+        rollDiceBTN.GetComponent<Dice_NW_Animation>().syncRolling = false;
+    }
+
+    public void GiveAnnouncement(string s)
+    {
+        turnTXT.text = s;
+    }
+
+    public void GiveDiceOutput(string s)
+    {
+        diceOutputText.text = s;
+    }
+
+    public void TakeMeOnTopOfOthers(Transform t)
+    {
+        t.SetAsLastSibling();
+    }
+}

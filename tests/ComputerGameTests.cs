@@ -1,0 +1,30 @@
+using Xunit;
+
+public class ComputerGameTests
+{
+    // Red stands on ring square 43; the computer's yellow opens on square 39 and throws 4.
+    [Fact]
+    public void The_computer_takes_its_turns_and_cuts_your_piece()
+    {
+        Game game = new Game();
+        game.Type("click ContinueSettingProfile", "click HideDailyBonusWindow", "click StartComputer", "click ChooseColorAgainstCPU_Red", "wait 0.2");
+        Assert.Contains("yellowName \"Computer\"", game.Screen());
+        foreach (int n in new[] { 6, 6, 6, 6, 6, 6, 6, 6 })
+        {
+            game.Throw("Red", n);
+            game.Move("Red/Piece_1");
+        }
+        game.Throw("Red", 1);
+        game.Type("hold Alpha6", "click Red/Piece_1");
+        Assert.Equal(43, game.Square("Red/Piece_1"));
+
+        game.Until(() => game.Square("Yellow/Piece_1") == 0);
+        game.Type("release Alpha6", "hold Alpha4");
+        game.Until(() => game.Square("Red/Piece_1") == -1);
+        Assert.Equal(4, game.Square("Yellow/Piece_1"));
+
+        Assert.Contains("ComputerQuittingScreen", game.Type("press Escape", "show"));
+        Assert.DoesNotContain("ComputerQuittingScreen", game.Type("click No", "show"));
+        Assert.DoesNotContain("computerInterface", game.Type("press Escape", "click yes", "show"));
+    }
+}
