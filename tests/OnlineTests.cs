@@ -1,0 +1,172 @@
+using System.Text.RegularExpressions;
+using Xunit;
+
+// Each test starts the Photon server stand-in and the game clients as processes, as users start them.
+public class OnlineTests
+{
+    static Client InLobby(Processes processes, string name, int bet = 0)
+    {
+        Client c = processes.Client(name);
+        c.Type("type name_IF " + name, "click ContinueSettingProfile", "click Connect");
+        c.ShowUntil("Join2Players");
+        if (bet > 0) c.Type("click SelectBettingAmt_" + bet);
+        return c;
+    }
+
+    // Joins a random room of that kind and picks the colour once the colour window shows.
+    static void Join(Client c, string join, string color)
+    {
+        c.Type("click " + join);
+        c.ShowUntil("UI_ChooseColorForOurPlayer_" + color + " [button]");
+        c.Type("click UI_ChooseColorForOurPlayer_" + color);
+        System.Threading.Thread.Sleep(2000);
+    }
+
+    static void Throw(Client c, string color, int n)
+    {
+        c.ShowUntil("Dice_" + color + " [button]");
+        c.Type("hold Alpha" + n, "click Dice_" + color, "wait 1.5", "release Alpha" + n);
+    }
+
+    static void Move(Client c, string color, string square)
+    {
+        c.ShowUntil("Piece_1 [button]");
+        c.Type("click " + color + "/Piece_1");
+        c.ShowUntil("Piece_1 [button, can't tap] square " + square + " abs");
+        c.Type("wait 2");
+    }
+
+    [Fact]
+    public void Lobby_counts_players_takes_bets_and_disconnects()
+    {
+        using Processes processes = new Processes();
+        InLobby(processes, "Bob");
+        Client alice = InLobby(processes, "Alice");
+        alice.Type("wait 5");
+        alice.ShowUntil("Players Online: 2");
+
+        alice.Type("click SelectBettingAmt_5000");
+        Assert.Contains("SelectBettingAmt_5000", alice.ShowUntil("bettingUI"));
+        Assert.Equal(1000, alice.Pref("PL_Money"));
+        alice.Type("click SelectBettingAmt_500");
+        Assert.DoesNotContain("bettingUI", alice.ShowUntil("Join2Players"));
+        Assert.Equal(500, alice.Pref("PL_Money"));
+
+        alice.Type("press Escape");
+        Assert.DoesNotContain("LobbyInterface", alice.ShowUntil("Connect [button]"));
+    }
+
+    // Alice makes the room and takes red, Bob joins it and can't take red; the game starts with red's turn.
+    static (Client, Client) TwoPlayerMatch(Processes processes)
+    {
+        Client alice = InLobby(processes, "Alice", 100);
+        Client bob = InLobby(processes, "Bob", 100);
+        Join(alice, "Join2Players", "Red");
+        bob.Type("click Join2Players");
+        Assert.Contains("UI_ChooseColorForOurPlayer_Red [button, can't tap]", bob.ShowUntil("UI_ChooseColorForOurPlayer_Blue [button]"));
+        bob.Type("click UI_ChooseColorForOurPlayer_Blue");
+        alice.ShowUntil("Waiting for Red to roll dice.");
+        bob.ShowUntil("Waiting for Red to roll dice.");
+        return (alice, bob);
+    }
+
+    [Fact]
+    public void Two_player_match_turns_moves_cuts_and_the_leaver_loses()
+    {
+        using Processes processes = new Processes();
+        (Client alice, Client bob) = TwoPlayerMatch(processes);
+        Throw(alice, "Red", 6);
+        Move(alice, "Red", "0");
+        bob.ShowUntil("Red\n    Piece_1 [button, can't tap] square -1 abs 0 ");
+
+        Throw(alice, "Red", 6);
+        Move(alice, "Red", "6");
+        Throw(alice, "Red", 6);
+        Move(alice, "Red", "12");
+        Throw(alice, "Red", 3);
+        Move(alice, "Red", "15");
+        bob.ShowUntil("Waiting for Blue to roll dice.");
+        alice.ShowUntil("Waiting for Blue to roll dice.");
+        Throw(bob, "Blue", 6);
+        Move(bob, "Blue", "0");
+        Throw(bob, "Blue", 2);
+        Move(bob, "Blue", "2");
+        alice.ShowUntil("Piece_1 [button, can't tap] square -1");
+        bob.ShowUntil("Waiting for Blue to roll dice.");
+
+        bob.Quit();
+        Assert.Contains("Congratulations!", alice.ShowUntil("Text_Greeting"));
+        Assert.Equal(1100, alice.Pref("PL_Money"));
+        Assert.Equal(1, alice.Pref("PL_Wins"));
+    }
+
+    [Fact]
+    public void Four_player_match_starts_and_passes_the_turn()
+    {
+        using Processes processes = new Processes();
+        string[] colors = { "Red", "Blue", "Green", "Yellow" };
+        Client[] clients = new Client[4];
+        for (int i = 0; i < 4; i++)
+        {
+            clients[i] = InLobby(processes, "Player" + i, 100);
+            Join(clients[i], "Join4Players", colors[i]);
+        }
+        foreach (Client c in clients) c.ShowUntil("Waiting for Red to roll dice.");
+        clients[0].ShowUntil("yellowName \"Player3\"");
+        Throw(clients[0], "Red", 1);
+        foreach (Client c in clients) c.ShowUntil("Waiting for Blue to roll dice.");
+    }
+
+    [Fact]
+    public void Private_match_joins_the_friend_by_password()
+    {
+        using Processes processes = new Processes();
+        Client alice = processes.Client("Alice");
+        alice.Type("type name_IF Alice", "click ContinueSettingProfile", "click PlayPrivateMatch");
+        alice.ShowUntil("CreatePrivateMatch [button]");
+        alice.Type("click CreatePrivateMatch");
+        string password = Regex.Match(alice.ShowUntil("privatePasswordText"), "privatePasswordText \"([A-Z]{6}[0-9]{2})\"").Groups[1].Value;
+        alice.Type("click CreateMMAfterPass");
+        alice.ShowUntil("We joined room: " + password);
+        alice.ShowUntil("UI_ChooseColorForOurPlayer_Red [button]");
+        alice.Type("click UI_ChooseColorForOurPlayer_Red");
+
+        Client bob = processes.Client("Bob");
+        bob.Type("type name_IF Bob", "click ContinueSettingProfile", "click PlayPrivateMatch");
+        bob.ShowUntil("JoinPrivateMatch [button]");
+        bob.Type("click JoinPrivateMatch", "type passInput " + password, "click JoinMMAfterPass");
+        bob.ShowUntil("We joined room: " + password);
+        bob.ShowUntil("UI_ChooseColorForOurPlayer_Blue [button]");
+        bob.Type("click UI_ChooseColorForOurPlayer_Blue");
+        alice.ShowUntil("blueName \"Bob\"");
+    }
+
+    [Fact]
+    public void Emoji_shows_on_every_client_at_the_senders_spot()
+    {
+        using Processes processes = new Processes();
+        (Client alice, Client bob) = TwoPlayerMatch(processes);
+        alice.Type("click ShowEmojiiUI_True", "click ShowEmojiiForOurPlayer_2");
+        alice.ShowUntil("\"emoji 2\" at (122.8, 0)");
+        bob.ShowUntil("\"emoji 2\" at (122.8, 0)");
+    }
+
+    [Fact]
+    public void Leaving_the_online_game()
+    {
+        using Processes processes = new Processes();
+        (Client alice, Client bob) = TwoPlayerMatch(processes);
+        alice.Type("press Escape");
+        alice.ShowUntil("CancelOnlineQuit [button]");
+        alice.Type("click CancelOnlineQuit");
+        Assert.DoesNotContain("onlineQuittingScreen", alice.ShowUntil("Dice_Red"));
+        alice.Type("press Escape", "click MakeOurPlayerLose", "click MainMenuForOurPlayer");
+        Assert.DoesNotContain("mainGameInterface", alice.ShowUntil("Connect [button]"));
+        Assert.Equal(1, alice.Pref("PL_Loss"));
+
+        bob.ShowUntil("Congratulations!");
+        Assert.Equal(1, bob.Pref("PL_Wins"));
+        bob.Type("click ReplayForOurPlayer");
+        Assert.DoesNotContain("mainGameInterface", bob.ShowUntil("Join2Players [button]"));
+    }
+}
