@@ -49,11 +49,11 @@ public class OnlineTests
         Assert.Contains("SelectBettingAmt_5000", alice.ShowUntil("bettingUI"));
         Assert.Equal(1000, alice.Pref("PL_Money"));
         alice.Type("click SelectBettingAmt_500");
-        Assert.DoesNotContain("bettingUI", alice.ShowUntil("Join2Players"));
+        alice.ShowUntil("bettingUI", false);
         Assert.Equal(500, alice.Pref("PL_Money"));
 
         alice.Type("press Escape");
-        Assert.DoesNotContain("LobbyInterface", alice.ShowUntil("Connect [button]"));
+        alice.ShowUntil("LobbyInterface", false);
     }
 
     // Alice makes the room and takes red, Bob joins it and can't take red; the game starts with red's turn.
@@ -91,8 +91,12 @@ public class OnlineTests
         Move(bob, "Blue", "0");
         Throw(bob, "Blue", 2);
         Move(bob, "Blue", "2");
-        alice.ShowUntil("Piece_1 [button, can't tap] square -1");
-        bob.ShowUntil("Waiting for Blue to roll dice.");
+        alice.ShowUntil("Red\n    Piece_1 [button, can't tap] square -1 abs -1 ");
+        bob.ShowUntil("Dice_Blue [button]");
+        Throw(bob, "Blue", 1);
+        Move(bob, "Blue", "3");
+        alice.ShowUntil("Waiting for Red to roll dice.");
+        bob.ShowUntil("Waiting for Red to roll dice.");
 
         bob.Quit();
         Assert.Contains("Congratulations!", alice.ShowUntil("Text_Greeting"));
@@ -159,14 +163,15 @@ public class OnlineTests
         alice.Type("press Escape");
         alice.ShowUntil("CancelOnlineQuit [button]");
         alice.Type("click CancelOnlineQuit");
-        Assert.DoesNotContain("onlineQuittingScreen", alice.ShowUntil("Dice_Red"));
+        alice.ShowUntil("onlineQuittingScreen", false);
         alice.Type("press Escape", "click MakeOurPlayerLose", "click MainMenuForOurPlayer");
-        Assert.DoesNotContain("mainGameInterface", alice.ShowUntil("Connect [button]"));
+        alice.ShowUntil("mainGameInterface", false);
         Assert.Equal(1, alice.Pref("PL_Loss"));
 
         bob.ShowUntil("Congratulations!");
         Assert.Equal(1, bob.Pref("PL_Wins"));
         bob.Type("click ReplayForOurPlayer");
-        Assert.DoesNotContain("mainGameInterface", bob.ShowUntil("Join2Players [button]"));
+        bob.ShowUntil("mainGameInterface", false);
+        bob.ShowUntil("Join2Players [button]");
     }
 }

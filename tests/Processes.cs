@@ -75,8 +75,8 @@ public sealed class Client
         process.StandardInput.Flush();
     }
 
-    // Shows the screen until it holds the text, and returns that screen
-    public string ShowUntil(string text, int seconds = 30)
+    // Shows the screen until it holds the text (or, not shown, until it no longer does), and returns that screen
+    public string ShowUntil(string text, bool shown = true, int seconds = 30)
     {
         DateTime end = DateTime.Now.AddSeconds(seconds);
         while (true)
@@ -86,8 +86,8 @@ public sealed class Client
             Thread.Sleep(500);
             string screen;
             lock (output) screen = output.ToString();
-            if (screen.Contains(text)) return screen;
-            Assert.True(DateTime.Now < end, "never shown: " + text + "\n" + screen);
+            if (screen.Contains(text) == shown) return screen;
+            Assert.True(DateTime.Now < end, (shown ? "never shown: " : "still shown: ") + text + "\n" + screen);
         }
     }
 
