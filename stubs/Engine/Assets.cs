@@ -29,11 +29,9 @@ namespace UnityEngine
 
     public class Sprite : Object
     {
-        public Texture2D texture;
-
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
         {
-            return new Sprite { texture = texture, name = texture.name };
+            return new Sprite { name = texture.name };
         }
     }
 

@@ -192,14 +192,6 @@ namespace UnityEngine
             behaviours.RemoveAll(m => m.gameObject == go);
         }
 
-        internal static void DestroyComponent(Component c)
-        {
-            c.destroyed = true;
-            Refresh(c.gameObject);
-            c.gameObject.components.Remove(c);
-            if (c is MonoBehaviour m) behaviours.Remove(m);
-        }
-
         static void Physics()
         {
             List<Collider> colliders = objects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Collider>()).ToList();

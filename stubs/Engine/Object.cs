@@ -30,8 +30,6 @@ namespace UnityEngine
         public static void Destroy(Object o)
         {
             if (o is GameObject go) Engine.DestroyObject(go);
-            else if (o is Component c && c.gameObject != null) Engine.DestroyComponent(c);
-            else if (!ReferenceEquals(o, null)) o.destroyed = true;
         }
 
         public static T FindObjectOfType<T>() where T : Object
