@@ -17,9 +17,23 @@ public class OnlineTests
     static void Join(Client c, string join, string color)
     {
         c.Type("click " + join);
+        Pick(c, color);
+        System.Threading.Thread.Sleep(2000);
+    }
+
+    static void Pick(Client c, string color)
+    {
         c.ShowUntil("UI_ChooseColorForOurPlayer_" + color + " [button]");
         c.Type("click UI_ChooseColorForOurPlayer_" + color);
-        System.Threading.Thread.Sleep(2000);
+    }
+
+    static Client InPrivateLobby(Processes processes, string name, string choice)
+    {
+        Client c = processes.Client(name);
+        c.Type("type name_IF " + name, "click ContinueSettingProfile", "click PlayPrivateMatch");
+        c.ShowUntil(choice + " [button]");
+        c.Type("click " + choice);
+        return c;
     }
 
     static void Throw(Client c, string color, int n)
@@ -28,8 +42,10 @@ public class OnlineTests
         c.Type("hold Alpha" + n, "click Dice_" + color, "wait 1.5", "release Alpha" + n);
     }
 
-    static void Move(Client c, string color, string square)
+    // A throw of n, then Piece_1 moved to that square.
+    static void Play(Client c, string color, int n, int square)
     {
+        Throw(c, color, n);
         c.ShowUntil("Piece_1 [button]");
         c.Type("click " + color + "/Piece_1");
         c.ShowUntil("Piece_1 [button, can't tap] square " + square + " abs");
@@ -75,26 +91,19 @@ public class OnlineTests
     {
         using Processes processes = new Processes();
         (Client alice, Client bob) = TwoPlayerMatch(processes);
-        Throw(alice, "Red", 6);
-        Move(alice, "Red", "0");
+        Play(alice, "Red", 6, 0);
         bob.ShowUntil("Red\n    Piece_1 [button, can't tap] square -1 abs 0 ");
 
-        Throw(alice, "Red", 6);
-        Move(alice, "Red", "6");
-        Throw(alice, "Red", 6);
-        Move(alice, "Red", "12");
-        Throw(alice, "Red", 3);
-        Move(alice, "Red", "15");
+        Play(alice, "Red", 6, 6);
+        Play(alice, "Red", 6, 12);
+        Play(alice, "Red", 3, 15);
         bob.ShowUntil("Waiting for Blue to roll dice.");
         alice.ShowUntil("Waiting for Blue to roll dice.");
-        Throw(bob, "Blue", 6);
-        Move(bob, "Blue", "0");
-        Throw(bob, "Blue", 2);
-        Move(bob, "Blue", "2");
+        Play(bob, "Blue", 6, 0);
+        Play(bob, "Blue", 2, 2);
         alice.ShowUntil("Red\n    Piece_1 [button, can't tap] square -1 abs -1 ");
         bob.ShowUntil("Dice_Blue [button]");
-        Throw(bob, "Blue", 1);
-        Move(bob, "Blue", "3");
+        Play(bob, "Blue", 1, 3);
         alice.ShowUntil("Waiting for Red to roll dice.");
         bob.ShowUntil("Waiting for Red to roll dice.");
 
@@ -125,23 +134,16 @@ public class OnlineTests
     public void Private_match_joins_the_friend_by_password()
     {
         using Processes processes = new Processes();
-        Client alice = processes.Client("Alice");
-        alice.Type("type name_IF Alice", "click ContinueSettingProfile", "click PlayPrivateMatch");
-        alice.ShowUntil("CreatePrivateMatch [button]");
-        alice.Type("click CreatePrivateMatch");
+        Client alice = InPrivateLobby(processes, "Alice", "CreatePrivateMatch");
         string password = Regex.Match(alice.ShowUntil("privatePasswordText"), "privatePasswordText \"([A-Z]{6}[0-9]{2})\"").Groups[1].Value;
         alice.Type("click CreateMMAfterPass");
         alice.ShowUntil("We joined room: " + password);
-        alice.ShowUntil("UI_ChooseColorForOurPlayer_Red [button]");
-        alice.Type("click UI_ChooseColorForOurPlayer_Red");
+        Pick(alice, "Red");
 
-        Client bob = processes.Client("Bob");
-        bob.Type("type name_IF Bob", "click ContinueSettingProfile", "click PlayPrivateMatch");
-        bob.ShowUntil("JoinPrivateMatch [button]");
-        bob.Type("click JoinPrivateMatch", "type passInput " + password, "click JoinMMAfterPass");
+        Client bob = InPrivateLobby(processes, "Bob", "JoinPrivateMatch");
+        bob.Type("type passInput " + password, "click JoinMMAfterPass");
         bob.ShowUntil("We joined room: " + password);
-        bob.ShowUntil("UI_ChooseColorForOurPlayer_Blue [button]");
-        bob.Type("click UI_ChooseColorForOurPlayer_Blue");
+        Pick(bob, "Blue");
         alice.ShowUntil("blueName \"Bob\"");
     }
 
