@@ -33,7 +33,6 @@ namespace UnityEngine
         public static string GetString(string key) { return values.TryGetValue(key, out string v) ? v : ""; }
 
         public static void SetInt(string key, int value) { values[key] = value.ToString(); Save(); }
-        public static void SetFloat(string key, float value) { values[key] = value.ToString(); Save(); }
         public static void SetString(string key, string value) { values[key] = value; Save(); }
     }
 
