@@ -22,6 +22,7 @@ namespace UnityEngine
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal static readonly List<Pending> invokes = new List<Pending>();
         internal static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), downNext = new HashSet<KeyCode>();
+        static readonly Dictionary<(Type, string, int), MethodInfo> messages = new Dictionary<(Type, string, int), MethodInfo>();
         static readonly HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
         static bool loaded;
         static int frame;
@@ -113,22 +114,29 @@ namespace UnityEngine
 
         public static bool Call(Component c, string method, params object[] args)
         {
-            for (Type t = c.GetType(); t != null; t = t.BaseType)
+            MethodInfo mi = Message(c.GetType(), method, args.Length);
+            if (mi == null) return false;
+            try
             {
-                MethodInfo mi = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-                    .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == args.Length);
-                if (mi == null) continue;
-                try
-                {
-                    mi.Invoke(c, args);
-                }
-                catch (TargetInvocationException e)
-                {
-                    Debug.LogError(e.InnerException);
-                }
-                return true;
+                mi.Invoke(c, args);
             }
-            return false;
+            catch (TargetInvocationException e)
+            {
+                Debug.LogError(e.InnerException);
+            }
+            return true;
+        }
+
+        // The method that receives a message, private ones of base classes too; looked up once a type.
+        static MethodInfo Message(Type type, string method, int argCount)
+        {
+            if (messages.TryGetValue((type, method, argCount), out MethodInfo found)) return found;
+            for (Type t = type; t != null && found == null; t = t.BaseType)
+            {
+                found = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+                    .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == argCount);
+            }
+            return messages[(type, method, argCount)] = found;
         }
 
         internal static void Resume(Coroutine c)
