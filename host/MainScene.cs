@@ -155,7 +155,6 @@ public static class MainScene
 		gm.ourMMM = mm;
 		gm.allAvatars = avatars;
 		Turn_Manager tm = gm.tm = Add<Turn_Manager>("Turn_Manager", g);
-		tm.gm = gm;
 		tm.turnTXT = Txt("turnTXT", g);
 		tm.diceOutputText = Txt("diceOutputText", g, "-");
 		Path_Manager pm = Add<Path_Manager>("Path_Manager", g);

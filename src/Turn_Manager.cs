@@ -8,8 +8,6 @@ public class Turn_Manager : MonoBehaviour
     [Tooltip("1 for Red, 2 for blue, 3 for green, 4 for yellow")]
     public byte currentTurn;
 
-    public Game_Manager gm;
-
     public Text diceOutputText;
     public Text turnTXT;
 
@@ -31,7 +29,7 @@ public class Turn_Manager : MonoBehaviour
                 currentTurn = 1;
             }
 
-            if (!gm.redTaken || gm.redPlayer.currentStatus == Turn_Synchronization.typeOfTurns.won)
+            if (!IsPlaying(1))
             {
                 if (currentTurn == 1)
                 {
@@ -39,7 +37,7 @@ public class Turn_Manager : MonoBehaviour
                 }
             }
 
-            if (!gm.blueTaken || gm.bluePlayer.currentStatus == Turn_Synchronization.typeOfTurns.won)
+            if (!IsPlaying(2))
             {
                 if (currentTurn == 2)
                 {
@@ -47,7 +45,7 @@ public class Turn_Manager : MonoBehaviour
                 }
             }
 
-            if (!gm.greenTaken || gm.greenPlayer.currentStatus == Turn_Synchronization.typeOfTurns.won)
+            if (!IsPlaying(3))
             {
                 if (currentTurn == 3)
                 {
@@ -55,7 +53,7 @@ public class Turn_Manager : MonoBehaviour
                 }
             }
 
-            if (!gm.yellowTaken || gm.yellowPlayer.currentStatus == Turn_Synchronization.typeOfTurns.won)
+            if (!IsPlaying(4))
             {
                 if (currentTurn == 4)
                 {
@@ -63,6 +61,19 @@ public class Turn_Manager : MonoBehaviour
                 }
             }
         }
+    }
+
+    // Whether a player in the room has this colour and hasn't won yet
+    bool IsPlaying(byte color)
+    {
+        foreach (Network_Synchronization ns in FindObjectsOfType<Network_Synchronization>())
+        {
+            if (ns.syncColor == color && ns.GetComponent<Turn_Synchronization>().currentStatus != Turn_Synchronization.typeOfTurns.won)
+            {
+                return true;
+            }
+        }
+        return false;
     }
 
     public void CallEndTurn(float f)
