@@ -24,12 +24,14 @@ public class Turn_Manager : MonoBehaviour
     {
         if (gameStarted)
         {
+            Network_Synchronization[] players = FindObjectsOfType<Network_Synchronization>();
+
             if (currentTurn == 5)
             {
                 currentTurn = 1;
             }
 
-            if (!IsPlaying(1))
+            if (!IsPlaying(players, 1))
             {
                 if (currentTurn == 1)
                 {
@@ -37,7 +39,7 @@ public class Turn_Manager : MonoBehaviour
                 }
             }
 
-            if (!IsPlaying(2))
+            if (!IsPlaying(players, 2))
             {
                 if (currentTurn == 2)
                 {
@@ -45,7 +47,7 @@ public class Turn_Manager : MonoBehaviour
                 }
             }
 
-            if (!IsPlaying(3))
+            if (!IsPlaying(players, 3))
             {
                 if (currentTurn == 3)
                 {
@@ -53,7 +55,7 @@ public class Turn_Manager : MonoBehaviour
                 }
             }
 
-            if (!IsPlaying(4))
+            if (!IsPlaying(players, 4))
             {
                 if (currentTurn == 4)
                 {
@@ -64,9 +66,9 @@ public class Turn_Manager : MonoBehaviour
     }
 
     // Whether a player in the room has this colour and hasn't won yet
-    bool IsPlaying(byte color)
+    bool IsPlaying(Network_Synchronization[] players, byte color)
     {
-        foreach (Network_Synchronization ns in FindObjectsOfType<Network_Synchronization>())
+        foreach (Network_Synchronization ns in players)
         {
             if (ns.syncColor == color && ns.GetComponent<Turn_Synchronization>().currentStatus != Turn_Synchronization.typeOfTurns.won)
             {
