@@ -214,8 +214,7 @@ public static class MainScene
 		}
 		Btn("ShowEmojiiUI_False", gm.emojiiUI, () => gm.ShowEmojiiUI(false));
 		GameObject quit = mm.onlineQuittingScreen = Obj("onlineQuittingScreen", g, false);
-		Btn("MakeOurPlayerLose", quit, gm.MakeOurPlayerLose);
-		Btn("MainMenuForOurPlayer", quit, gm.MainMenuForOurPlayer);
+		Btn("MakeOurPlayerLose", quit, gm.MakeOurPlayerLose).onClick.AddListener(gm.MainMenuForOurPlayer);
 		Btn("CancelOnlineQuit", quit, mm.CancelOnlineQuit);
 	}
 
@@ -267,9 +266,11 @@ public static class MainScene
 			Set(tmo, lc + "NormalInterface", Obj(lc + "NormalInterface", g));
 			if (cpu) Btn("ChooseColorAgainstCPU_" + color, choose, () => gmo.ChooseColorAgainstCPU(color));
 		}
+		// The end screen's buttons leave the game as the quit screen's confirm does.
+		UnityEngine.Events.UnityAction leave = cpu ? mm.yes : mm.yesyes;
 		gmo.winningUI = Obj("winningUI", g, false);
-		Btn("MainMenuForOurPlayer", gmo.winningUI, gmo.MainMenuForOurPlayer);
-		Btn("ReplayForOurPlayer", gmo.winningUI, gmo.ReplayForOurPlayer);
+		Btn("MainMenuForOurPlayer", gmo.winningUI, gmo.MainMenuForOurPlayer).onClick.AddListener(leave);
+		Btn("ReplayForOurPlayer", gmo.winningUI, gmo.ReplayForOurPlayer).onClick.AddListener(leave);
 		if (cpu)
 		{
 			mm.computerInterface = g;

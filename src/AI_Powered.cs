@@ -18,6 +18,11 @@ public class AI_Powered : MonoBehaviour
         me = GetComponent<Player_Offline>();
     }
 
+    void OnEnable()
+    {
+        MinorReset();
+    }
+
     void Update()
     {
         if (me.tmo.doneChoosingColors && me.tmo.currentTurn == me.turnNumber)
@@ -92,7 +97,7 @@ public class AI_Powered : MonoBehaviour
 
     int AbsolutePosition(int worldPos, int offset)
     {
-        if (worldPos >= 0 && worldPos < 52)
+        if (worldPos >= 0 && worldPos <= 50)
         {
             return (worldPos + offset) % 52;
         }

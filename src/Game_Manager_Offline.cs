@@ -118,6 +118,7 @@ public class Game_Manager_Offline : MonoBehaviour
 
     private void OnEnable()
     {
+        instance = this;
         colorChoosingInterface.SetActive(true);
 
         if(!againstCPU)
@@ -1023,6 +1024,8 @@ public class Game_Manager_Offline : MonoBehaviour
         blueTaken = false;
         greenTaken = false;
         yellowTaken = false;
+        tmo.doneChoosingColors = false;
+        tmo.timer = tmo.timePerTurn;
 
         redPlayer.ActivatePieces(false);
         bluePlayer.ActivatePieces(false);
@@ -1058,6 +1061,8 @@ public class Game_Manager_Offline : MonoBehaviour
         blueTaken = false;
         greenTaken = false;
         yellowTaken = false;
+        tmo.doneChoosingColors = false;
+        tmo.timer = tmo.timePerTurn;
 
         redPlayer.ActivatePieces(false);
         bluePlayer.ActivatePieces(false);

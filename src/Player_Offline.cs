@@ -66,6 +66,8 @@ public class Player_Offline : MonoBehaviour
 
     public void ActivatePieces(bool flag)
     {
+        MinorReset();
+        tookWinningAmt = false;
         foreach (GameObject item in myPieces)
         {
             item.SetActive(flag);

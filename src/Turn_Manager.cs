@@ -110,7 +110,10 @@ public class Turn_Manager : MonoBehaviour
 
     public void AllowRollDice(bool flag)
     {
-        rollDiceBTN.interactable = flag;
+        if (rollDiceBTN != null)
+        {
+            rollDiceBTN.interactable = flag;
+        }
     }
 
     public void StartDiceAnimation()

@@ -26,6 +26,11 @@ public class ComputerGameTests
         Assert.Contains("ComputerQuittingScreen", game.Type("press Escape", "show"));
         Assert.DoesNotContain("ComputerQuittingScreen", game.Type("click No", "show"));
         Assert.DoesNotContain("computerInterface", game.Type("press Escape", "click yes", "show"));
+
+        // The computer plays red and throws first; left while it throws, it throws first in the next such game too
+        game.Type("release Alpha4", "hold Alpha6", "click StartComputer", "click ChooseColorAgainstCPU_Yellow", "wait 0.2", "press Escape", "click yes");
+        game.Type("click StartComputer", "click ChooseColorAgainstCPU_Yellow");
+        game.Until(() => game.Square("Red/Piece_1") == 0);
     }
 
     // Yellow on squares 2 and 10; red on ring square 45, where yellow's 2 + 4 lands, then on 46, where its 6 + 1 lands.
@@ -51,5 +56,15 @@ public class ComputerGameTests
         Assert.Equal(7, game.Square("Yellow/Piece_1"));
         Assert.Equal(-1, game.Square("Red/Piece_1"));
         Assert.Equal(0, game.Square("Yellow/Piece_3"));
+
+        // Yellow on squares 47 and 49, red on ring square 38: yellow's 47 + 4 is its first home square, not ring square 38
+        game.Type("wait 3");
+        game.Find<Piece_Script_Offline>("Yellow/Piece_1").myWorldPos = 47;
+        game.Find<Piece_Script_Offline>("Yellow/Piece_2").myWorldPos = 49;
+        game.Throw("Red", 1);
+        game.Find<Piece_Script_Offline>("Red/Piece_1").myWorldPos = 38;
+        game.Type("hold Alpha4");
+        game.Until(() => game.Square("Yellow/Piece_2") == 53);
+        Assert.Equal(47, game.Square("Yellow/Piece_1"));
     }
 }

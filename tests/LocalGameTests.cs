@@ -12,7 +12,7 @@ public class LocalGameTests
     }
 
     [Fact]
-    public void Local_game_for_two_plays_to_a_win()
+    public void Local_game_for_two_plays_to_a_win_and_the_next_game_starts_clean()
     {
         Game game = TwoPlayers();
         Assert.Contains("turnTXT \"Ann's turn.\"", game.Screen());
@@ -28,19 +28,43 @@ public class LocalGameTests
         Assert.Contains("turnTXT \"Bob's turn.\"", game.Screen());
 
         game.Throw("Green", 2);
-        foreach (string piece in new[] { "Piece_2", "Piece_3", "Piece_4" })
-        {
-            game.Find<Piece_Script_Offline>("Blue/" + piece).myWorldPos = 56;
-        }
-        game.Find<Piece_Script_Offline>("Blue/Piece_1").myWorldPos = 50;
-        game.Throw("Blue", 6);
-        game.Move("Blue/Piece_1");
-        game.Until(() => game.Find<Piece_Script_Offline>("Blue/Piece_1").myStatus == Piece_Script_Offline.typeOfStatus.cleared);
-        game.Type("wait 0.5");
+        Win(game, "Blue");
         Assert.Contains("winningUI", game.Screen());
         Assert.Equal(1, PlayerPrefs.GetInt("PL_Wins"));
 
+        // The end screen leaves the game; the next game starts clean, and a win in the other mode shows its own end screen
         Assert.DoesNotContain("localMultiplayerInterface", game.Type("click MainMenuForOurPlayer", "show"));
+        Assert.Equal(Main_Menu_Manager.typeOfStages.mainMenu, game.Menu.currentStage);
+        string screen = game.Type("click StartLocalMP", "wait 0.5", "show");
+        Assert.DoesNotContain("winningUI", screen);
+        Assert.DoesNotMatch("Dice_\\w+ \\[button\\]", screen);
+        game.Type("click DoneChoosing", "wait 0.2");
+        Assert.DoesNotContain("winningUI", game.Screen());
+        Assert.All(new[] { "Piece_1", "Piece_2", "Piece_3", "Piece_4" }, piece => Assert.Equal(-1, game.Square("Blue/" + piece)));
+        Assert.Contains("turnTXT \"Ann's turn.\"", game.Screen());
+        Win(game, "Blue");
+        Assert.Equal(2, PlayerPrefs.GetInt("PL_Wins"));
+
+        game.Type("click ReplayForOurPlayer");
+        Assert.Equal(Main_Menu_Manager.typeOfStages.mainMenu, game.Menu.currentStage);
+        game.Type("click StartComputer", "click ChooseColorAgainstCPU_Red", "wait 0.2");
+        Win(game, "Red");
+        Assert.Contains("winningUI", game.Screen());
+        Assert.Equal(3, PlayerPrefs.GetInt("PL_Wins"));
+    }
+
+    // Three pieces home and the fourth six short of it: a throw of 6 wins.
+    static void Win(Game game, string colour)
+    {
+        foreach (string piece in new[] { "Piece_2", "Piece_3", "Piece_4" })
+        {
+            game.Find<Piece_Script_Offline>(colour + "/" + piece).myWorldPos = 56;
+        }
+        game.Find<Piece_Script_Offline>(colour + "/Piece_1").myWorldPos = 50;
+        game.Throw(colour, 6);
+        game.Move(colour + "/Piece_1");
+        game.Until(() => game.Find<Piece_Script_Offline>(colour + "/Piece_1").myStatus == Piece_Script_Offline.typeOfStatus.cleared);
+        game.Type("wait 0.5");
     }
 
     [Fact]
@@ -73,9 +97,15 @@ public class LocalGameTests
         string screen = game.Type("click nono", "show");
         Assert.DoesNotContain("localQuittingScreen", screen);
         Assert.Contains("Blue", screen);
-        game.Type("press Escape", "click yesyes");
+        game.Throw("Blue", 6);
+        game.Type("wait 5", "press Escape", "click yesyes");
         Assert.DoesNotContain("localMultiplayerInterface", game.Screen());
         Assert.Equal(Main_Menu_Manager.typeOfStages.mainMenu, game.Menu.currentStage);
+
+        // Left in the middle of a turn, the next game starts with a fresh turn and timer
+        Assert.Contains("turnTXT \"Ann's turn.\"", game.Type("click StartLocalMP", "click DoneChoosing", "wait 0.2", "show"));
+        game.Type("wait 5", "press Escape", "click yesyes");
+        Assert.Contains("timerText \"59\"", game.Type("click StartLocalMP", "click ChooseOption1_2P_False", "click DoneChoosing", "wait 0.2", "show"));
     }
 
     [Fact]

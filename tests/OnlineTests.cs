@@ -1,3 +1,4 @@
+using System.IO;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -83,6 +84,7 @@ public class OnlineTests
         bob.Type("click UI_ChooseColorForOurPlayer_Blue");
         alice.ShowUntil("Waiting for Red to roll dice.");
         bob.ShowUntil("Waiting for Red to roll dice.");
+        Assert.DoesNotContain("NullReferenceException", File.ReadAllText(Path.ChangeExtension(bob.PrefsFile, ".log")));
         return (alice, bob);
     }
 
@@ -166,7 +168,7 @@ public class OnlineTests
         alice.ShowUntil("CancelOnlineQuit [button]");
         alice.Type("click CancelOnlineQuit");
         alice.ShowUntil("onlineQuittingScreen", false);
-        alice.Type("press Escape", "click MakeOurPlayerLose", "click MainMenuForOurPlayer");
+        alice.Type("press Escape", "click MakeOurPlayerLose");
         alice.ShowUntil("mainGameInterface", false);
         Assert.Equal(1, alice.Pref("PL_Loss"));
 
