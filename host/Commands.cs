@@ -58,7 +58,7 @@ public class Commands
 			case "press":
 			case "hold":
 			case "release":
-				if (!Enum.TryParse(rest, out KeyCode key) || key == KeyCode.None)
+				if (!Enum.TryParse(rest, out KeyCode key) || key == KeyCode.None || !Enum.IsDefined(typeof(KeyCode), rest))
 				{
 					Out.WriteLine("no key " + rest);
 					return true;

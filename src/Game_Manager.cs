@@ -124,7 +124,7 @@ public class Game_Manager : MonoBehaviour
 
                 waitingForPlayers = true;
             }
-            else if (tm.gameStarted && allPs.Length < 2)
+            else if (tm.gameStarted && allPs.Length < 2 && !stopCheckingForWinner)
             {
                 //if opponent player has left
                 winningUI.SetActive(true);
@@ -239,9 +239,9 @@ public class Game_Manager : MonoBehaviour
 
                 waitingForPlayers = true;
             }
-            else if(tm.gameStarted && allPs.Length < 4)
+            else if(tm.gameStarted && allPs.Length < 2 && !stopCheckingForWinner)
             {
-                //if opponent player has left
+                //if every opponent player has left
                 winningUI.SetActive(true);
                 greetText.text = "Congratulations!";
 
@@ -431,10 +431,11 @@ public class Game_Manager : MonoBehaviour
     public void UpdateUI()
     {
         //Apply to every turn
-        for (int i = 0; i < noOfPlayers; i++)
+        for (int i = 0; i < allNS.Length; i++)
         {
+            if (allNS[i] == null) continue;
             //Red one
-            Debug.Log("Checking syncColor on " + (i + 1) + ":" + allPs[i].NickName);
+            Debug.Log("Checking syncColor on " + (i + 1) + ":" + allNS[i].photonView.owner.NickName);
             if (allNS[i].syncColor == 1)
             {
                 Debug.Log("color found = " + 1);
@@ -442,7 +443,7 @@ public class Game_Manager : MonoBehaviour
 
                 redPlayer = allNS[i].GetComponent<Turn_Synchronization>();
 
-                redName.text = allPs[i].NickName;
+                redName.text = allNS[i].photonView.owner.NickName;
                 redCountryText.text = allNS[i].syncCountry;
 
                 if(allNS[i].syncSpriteIndex == 100)
@@ -476,7 +477,7 @@ public class Game_Manager : MonoBehaviour
 
                 bluePlayer = allNS[i].GetComponent<Turn_Synchronization>();
 
-                blueName.text = allPs[i].NickName;
+                blueName.text = allNS[i].photonView.owner.NickName;
                 blueCountryText.text = allNS[i].syncCountry;
 
                 if (allNS[i].syncSpriteIndex == 100)
@@ -510,7 +511,7 @@ public class Game_Manager : MonoBehaviour
 
                 greenPlayer = allNS[i].GetComponent<Turn_Synchronization>();
 
-                greenName.text = allPs[i].NickName;
+                greenName.text = allNS[i].photonView.owner.NickName;
                 greenCountryText.text = allNS[i].syncCountry;
 
                 if (allNS[i].syncSpriteIndex == 100)
@@ -545,7 +546,7 @@ public class Game_Manager : MonoBehaviour
                 yellowPlayer = allNS[i].GetComponent<Turn_Synchronization>();
 
                 
-                yellowName.text = allPs[i].NickName;
+                yellowName.text = allNS[i].photonView.owner.NickName;
                 yellowCountryText.text = allNS[i].syncCountry;
 
                 if (allNS[i].syncSpriteIndex == 100)

@@ -409,7 +409,7 @@ public class Main_Menu_Manager : MonoBehaviour {									//This class handles th
 		{
 			//New play date
 			Debug.Log("New Reward!");
-			string parseDay = System.Convert.ToString(mClock);
+			string parseDay = System.Convert.ToString(mClock, System.Globalization.CultureInfo.InvariantCulture);
 			PlayerPrefs.SetString("PlayDate", parseDay);
 			dailyBonusUI.SetActive(true);
 		}
@@ -418,7 +418,7 @@ public class Main_Menu_Manager : MonoBehaviour {									//This class handles th
 			Debug.Log(tempDay);
 
 			//Parse playdate back into DateTime
-			System.DateTime tempDate = System.Convert.ToDateTime(tempDay);
+			System.DateTime tempDate = System.Convert.ToDateTime(tempDay, System.Globalization.CultureInfo.InvariantCulture);
 
 			Debug.Log("LastDay: " + tempDate);
 			Debug.Log("CurrDay: " + mClock);
@@ -427,7 +427,7 @@ public class Main_Menu_Manager : MonoBehaviour {									//This class handles th
 			{
 				//New reward is available
 				Debug.Log("New Reward!");
-				string parseDay = System.Convert.ToString(mClock);
+				string parseDay = System.Convert.ToString(mClock, System.Globalization.CultureInfo.InvariantCulture);
 				PlayerPrefs.SetString("PlayDate", parseDay);
 				dailyBonusUI.SetActive(true);
 			}
@@ -774,8 +774,8 @@ public class Main_Menu_Manager : MonoBehaviour {									//This class handles th
 		System.DateTime lastDate = System.DateTime.Now;					//Get the current time, hours- mins - secs
 		lastSpinMin = 0;	//We truncated minutes because spinner's availability
 		lastSpinSec = 0;	//time is set to 24 hours(like an hour)
-		lastSpinDay = 0;
-		lastSpinHour = 0;
+		lastSpinDay = lastDate.Day;
+		lastSpinHour = lastDate.Hour;
 		
 
 		PlayerPrefs.SetInt("SP_Min", lastSpinMin);						//Writes the last spin Minute, wont be used always truncated

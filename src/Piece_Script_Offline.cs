@@ -271,6 +271,7 @@ public class Piece_Script_Offline : MonoBehaviour
 
         //Reset my world position
         myWorldPos = -1;
+        absolutePosition = -1;
         myStatus = typeOfStatus.closed;
 
         //Delete my mid points

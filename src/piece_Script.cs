@@ -251,10 +251,10 @@ public class piece_Script : Photon.MonoBehaviour
 
     public void InitializeMidPoints(List<Transform> points)
     {
-        midPts = new List<Transform>(points.Capacity);
+        midPts = new List<Transform>(points.Count);
         Debug.Log("Initialized local mid points on piece with length = " + midPts.Capacity);
 
-        for (int i = 0; i < points.Capacity; i++)
+        for (int i = 0; i < points.Count; i++)
         {
             midPts.Add(points[i]);
         }

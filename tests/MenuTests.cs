@@ -63,6 +63,7 @@ public class MenuTests
 
         Assert.Contains("PL_Money \"" + (1000 + coins) + "\"", game.Type("click CollectReward", "show"));
         Assert.DoesNotContain("spinnerUI", game.Type("press Escape", "show"));
+        Assert.Contains("spinnerUnavailableUI", game.Type("click ShowSpinnerInterface_True", "show"));
     }
 
     [Fact]

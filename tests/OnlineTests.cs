@@ -130,6 +130,15 @@ public class OnlineTests
         clients[0].ShowUntil("yellowName \"Player3\"");
         Throw(clients[0], "Red", 1);
         foreach (Client c in clients) c.ShowUntil("Waiting for Blue to roll dice.");
+
+        // One leaver makes nobody the winner: the turn passes over its colour; the last one left wins.
+        clients[1].Quit();
+        foreach (Client c in new[] { clients[0], clients[2], clients[3] })
+            Assert.DoesNotContain("Congratulations!", c.ShowUntil("Waiting for Green to roll dice."));
+        Assert.Equal(0, clients[0].Pref("PL_Wins"));
+        clients[2].Quit();
+        clients[3].Quit();
+        Assert.Contains("Congratulations!", clients[0].ShowUntil("Text_Greeting"));
     }
 
     [Fact]
