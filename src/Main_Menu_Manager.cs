@@ -452,6 +452,7 @@ public class Main_Menu_Manager : MonoBehaviour {									//This class handles th
 		lastCountrySetted = i;
 		PlayerPrefs.SetInt("PL_Country", i);
 		countryName.text = countryDropDown.options[lastCountrySetted].text;
+		PlayerPrefs.SetString("PL_Country_Name", countryName.text);
 	}
 
 

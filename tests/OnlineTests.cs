@@ -31,7 +31,7 @@ public class OnlineTests
     static Client InPrivateLobby(Processes processes, string name, string choice)
     {
         Client c = processes.Client(name);
-        c.Type("type name_IF " + name, "click ContinueSettingProfile", "click PlayPrivateMatch");
+        c.Type("type name_IF " + name, "pick countryDropDown 2", "click ContinueSettingProfile", "click PlayPrivateMatch");
         c.ShowUntil(choice + " [button]");
         c.Type("click " + choice);
         return c;
@@ -155,7 +155,7 @@ public class OnlineTests
         bob.Type("type passInput " + password, "click JoinMMAfterPass");
         bob.ShowUntil("We joined room: " + password);
         Pick(bob, "Blue");
-        alice.ShowUntil("blueName \"Bob\"");
+        Assert.Contains("blueName \"Bob\"", alice.ShowUntil("blueCountryText \"India\""));
     }
 
     [Fact]
