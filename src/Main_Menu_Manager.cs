@@ -743,6 +743,7 @@ public class Main_Menu_Manager : MonoBehaviour {									//This class handles th
 					spinnerUnavailableUI.SetActive(true);							//So we show the unavailable UI
 					wasSpinnerSpun = true;											//Was spinner spun incidator is set
 					wasRewardCollected = false;
+					spinnerCalledOnce = true;										//That spin's outcome was already shown
 					Debug.Log ("Same hour !");										
 					secDiff = -(tempDate.Second - iSec);							//Get time difference between seconds of ours and the last page they watched it
 					minDiff = -(tempDate.Minute - iMin);							//Get the same time difference for minutes aswell

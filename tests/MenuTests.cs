@@ -64,6 +64,9 @@ public class MenuTests
         Assert.Contains("PL_Money \"" + (1000 + coins) + "\"", game.Type("click CollectReward", "show"));
         Assert.DoesNotContain("spinnerUI", game.Type("press Escape", "show"));
         Assert.Contains("spinnerUnavailableUI", game.Type("click ShowSpinnerInterface_True", "show"));
+        string screen = game.Restart().Type("click ShowSpinnerInterface_True", "wait 1", "show");
+        Assert.Contains("spinnerUnavailableUI", screen);
+        Assert.DoesNotContain("rewardWindow", screen);
     }
 
     [Fact]
