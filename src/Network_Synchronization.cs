@@ -24,7 +24,7 @@ public class Network_Synchronization : Photon.MonoBehaviour
     public bool rollingDice;
 
     [HideInInspector]
-    public int i;
+    public int diceOutput;
 
     public bool isMaster;
 
@@ -89,31 +89,31 @@ public class Network_Synchronization : Photon.MonoBehaviour
             {
                 if (Input.GetKey(KeyCode.Alpha1))
                 {
-                    i = 1;
+                    diceOutput = 1;
                 }
                 else if (Input.GetKey(KeyCode.Alpha2))
                 {
-                    i = 2;
+                    diceOutput = 2;
                 }
                 else if (Input.GetKey(KeyCode.Alpha3))
                 {
-                    i = 3;
+                    diceOutput = 3;
                 }
                 else if (Input.GetKey(KeyCode.Alpha4))
                 {
-                    i = 4;
+                    diceOutput = 4;
                 }
                 else if (Input.GetKey(KeyCode.Alpha5))
                 {
-                    i = 5;
+                    diceOutput = 5;
                 }
                 else if (Input.GetKey(KeyCode.Alpha6))
                 {
-                    i = 6;
+                    diceOutput = 6;
                 }
                 else
                 {
-                    i = Random.Range(1, 7);
+                    diceOutput = Random.Range(1, 7);
                 }
             }
         }
@@ -193,12 +193,12 @@ public class Network_Synchronization : Photon.MonoBehaviour
         yield return new WaitForSeconds(f);
 
         myTM.rollDiceBTN.GetComponent<Animator>().enabled = false;
-        myTM.rollDiceBTN.image.sprite = allDiceSprites[i - 1];
+        myTM.rollDiceBTN.image.sprite = allDiceSprites[diceOutput - 1];
 
-        myTM.rollDiceBTN.GetComponent<Dice_NW_Animation>().syncSpriteIndex = (byte)(i-1);
+        myTM.rollDiceBTN.GetComponent<Dice_NW_Animation>().syncSpriteIndex = (byte)(diceOutput-1);
         Debug.Log("Dice's sprite setted");
 
-        syncDiceOutput = (byte)i;
+        syncDiceOutput = (byte)diceOutput;
         rollingDice = false;
         myTS.hasRolledDice = true;
     }

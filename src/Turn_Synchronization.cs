@@ -368,7 +368,7 @@ public class Turn_Synchronization : Photon.MonoBehaviour
                         else if (ns.rollingDice) // If rolling
                         {
                             myTM.GiveAnnouncement(myName + " is rolling the dice.");
-                            myTM.GiveDiceOutput(ns.i.ToString());
+                            myTM.GiveDiceOutput(ns.diceOutput.ToString());
                             syncCurrentStatus = 3; // Announce rolling dice
 
                             myTM.StartDiceAnimation();
