@@ -8,14 +8,14 @@ public class Dice_NW_Animation : Photon.MonoBehaviour
     public bool syncRolling;
     public Sprite[] allSprites;
     public byte syncSpriteIndex;
-    public Image myButtSprite;
+    public Image myButtonImage;
     Animator thisAnime;
 
 
     private void Start()
     {
         thisAnime = GetComponent<Animator>();
-        myButtSprite = GetComponent<Button>().image;
+        myButtonImage = GetComponent<Button>().image;
     }
 
     private void Update()
@@ -39,7 +39,7 @@ public class Dice_NW_Animation : Photon.MonoBehaviour
             {
                 thisAnime.SetBool("isRolling", syncRolling);
                 thisAnime.enabled = false;
-                myButtSprite.sprite = allSprites[syncSpriteIndex];
+                myButtonImage.sprite = allSprites[syncSpriteIndex];
 
             }
 
