@@ -644,7 +644,7 @@ public class Main_Menu_Manager : MonoBehaviour {									//This class handles th
 	}
 	//-------------------------------------------------
 	void SpawnMyPlayer(){						//After we joined a room we can spawn the local player
-		GameObject myPlayerGO = (GameObject)PhotonNetwork.Instantiate("Ludo_Player", Vector3.zero, Quaternion.identity, 0);	//Instantiation here is special
+		GameObject myPlayerGO = PhotonNetwork.Instantiate("Ludo_Player", Vector3.zero, Quaternion.identity, 0);	//Instantiation here is special
 		//This special instantiation requires the object to be in a folder called resources which is in assets										
 		Debug.Log("Spawned Player!");
 		gm.ourPlayer = myPlayerGO;										//Let the game manager know which player is ours

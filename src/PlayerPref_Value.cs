@@ -33,7 +33,7 @@ public class PlayerPref_Value : MonoBehaviour
                 break;
 
             case typeOfData.String:
-                thisT.text = PlayerPrefs.GetString(playerPrefName).ToString();
+                thisT.text = PlayerPrefs.GetString(playerPrefName);
                 break;
 
             default:

@@ -738,7 +738,7 @@ public class Turn_Synchronization : Photon.MonoBehaviour
 
                         piece_1.InitializeMidPoints(midPoints);
 
-                        piece_1.myWorldPos = (sbyte)(piece_1.myWorldPos + (byte)ns.syncDiceOutput);
+                        piece_1.myWorldPos = (sbyte)(piece_1.myWorldPos + ns.syncDiceOutput);
                         piece_1.targetPosition = myPath[piece_1.myWorldPos].position;
                         if (myPath[piece_1.myWorldPos].GetComponent<world_Pos>().isItSafe) // If it is safe location
                         {
@@ -772,7 +772,7 @@ public class Turn_Synchronization : Photon.MonoBehaviour
 
                         piece_2.InitializeMidPoints(midPoints);
 
-                        piece_2.myWorldPos = (sbyte)(piece_2.myWorldPos + (byte)ns.syncDiceOutput);
+                        piece_2.myWorldPos = (sbyte)(piece_2.myWorldPos + ns.syncDiceOutput);
                         piece_2.targetPosition = myPath[piece_2.myWorldPos].position;
                         if (myPath[piece_2.myWorldPos].GetComponent<world_Pos>().isItSafe) // If it is safe location
                         {
@@ -806,7 +806,7 @@ public class Turn_Synchronization : Photon.MonoBehaviour
 
                         piece_3.InitializeMidPoints(midPoints);
 
-                        piece_3.myWorldPos = (sbyte)(piece_3.myWorldPos + (byte)ns.syncDiceOutput);
+                        piece_3.myWorldPos = (sbyte)(piece_3.myWorldPos + ns.syncDiceOutput);
                         piece_3.targetPosition = myPath[piece_3.myWorldPos].position;
                         if (myPath[piece_3.myWorldPos].GetComponent<world_Pos>().isItSafe) // If it is safe location
                         {
@@ -840,7 +840,7 @@ public class Turn_Synchronization : Photon.MonoBehaviour
 
                         piece_4.InitializeMidPoints(midPoints);
 
-                        piece_4.myWorldPos = (sbyte)(piece_4.myWorldPos + (byte)ns.syncDiceOutput);
+                        piece_4.myWorldPos = (sbyte)(piece_4.myWorldPos + ns.syncDiceOutput);
                         piece_4.targetPosition = myPath[piece_4.myWorldPos].position;
                         if (myPath[piece_4.myWorldPos].GetComponent<world_Pos>().isItSafe) // If it is safe location
                         {
