@@ -636,8 +636,6 @@ public class Main_Menu_Manager : MonoBehaviour {									//This class handles th
 	}																					//Type 3
 
 	public void JoinMMAfterPass() {				//When the join window is entered
-		ExitGames.Client.Photon.Hashtable filterForPrivateMatch = new ExitGames.Client.Photon.Hashtable();
-		filterForPrivateMatch.Add("type", 3);				//Filter for type 3 because only private match making is available
 		PhotonNetwork.JoinRoom(passInput.text); //In the ui text field the pass is written
 		connectionStatusText.text = "Trying to join private room: " + passInput.text;	//Notify
 		tried2P = true;										//Only 2players are available here

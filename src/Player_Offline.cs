@@ -106,7 +106,6 @@ public class Player_Offline : MonoBehaviour
                         Wincounter = Wincounter + 1;
                         PlayerPrefs.SetInt("PL_Wins", Wincounter);
 
-                        var coins = PlayerPrefs.GetInt("PL_Money");
                         tookWinningAmt = true;
 
                     }
