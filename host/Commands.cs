@@ -1,4 +1,4 @@
-// The start program's command reader: DESIGN.md's typed commands on the scene, for the program and the tests alike.
+// The start program's command reader: the README's typed commands on the scene, for the program and the tests alike.
 using System;
 using System.Globalization;
 using System.IO;

@@ -306,7 +306,7 @@ public static class MainScene
 		for (int i = 1; i <= 4; i++) Set(gmo, "name_4_" + i, Field("name_4_" + i, w, "Player " + i));
 	}
 
-	// DESIGN.md "The board": colour c's path is ring square (13 c + i) % 52 for i = 0..50, then its 6 home squares.
+	// The board: colour c's path is ring square (13 c + i) % 52 for i = 0..50, then its 6 home squares.
 	static Transform[][] Board(GameObject parent)
 	{
 		Transform[] ring = new Transform[52];
