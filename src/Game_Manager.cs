@@ -136,9 +136,9 @@ public class Game_Manager : MonoBehaviour
                     i++;
                     PlayerPrefs.SetInt("PL_Wins", i);
 
-                    int gg = PlayerPrefs.GetInt("PL_Money");
-                    gg += bettingAmt * 2;
-                    PlayerPrefs.SetInt("PL_Money", gg);
+                    int money = PlayerPrefs.GetInt("PL_Money");
+                    money += bettingAmt * 2;
+                    PlayerPrefs.SetInt("PL_Money", money);
                     Debug.Log("We won " + bettingAmt * 2);
 
                     tookWinningAmt = true;
@@ -199,9 +199,9 @@ public class Game_Manager : MonoBehaviour
                                     i++;
                                     PlayerPrefs.SetInt("PL_Wins", i);
 
-                                    int gg = PlayerPrefs.GetInt("PL_Money");
-                                    gg += bettingAmt * 2;
-                                    PlayerPrefs.SetInt("PL_Money", gg);
+                                    int money = PlayerPrefs.GetInt("PL_Money");
+                                    money += bettingAmt * 2;
+                                    PlayerPrefs.SetInt("PL_Money", money);
                                     Debug.Log("We won " + bettingAmt * 2);
 
                                     tookWinningAmt = true;
@@ -251,9 +251,9 @@ public class Game_Manager : MonoBehaviour
                     i++;
                     PlayerPrefs.SetInt("PL_Wins", i);
 
-                    int gg = PlayerPrefs.GetInt("PL_Money");
-                    gg += bettingAmt * 2;
-                    PlayerPrefs.SetInt("PL_Money", gg);
+                    int money = PlayerPrefs.GetInt("PL_Money");
+                    money += bettingAmt * 2;
+                    PlayerPrefs.SetInt("PL_Money", money);
                     Debug.Log("We won " + bettingAmt * 2);
 
                     tookWinningAmt = true;
@@ -303,9 +303,9 @@ public class Game_Manager : MonoBehaviour
                                 i++;
                                 PlayerPrefs.SetInt("PL_Wins", i);
 
-                                int gg = PlayerPrefs.GetInt("PL_Money");
-                                gg += bettingAmt * 2;
-                                PlayerPrefs.SetInt("PL_Money", gg);
+                                int money = PlayerPrefs.GetInt("PL_Money");
+                                money += bettingAmt * 2;
+                                PlayerPrefs.SetInt("PL_Money", money);
                                 Debug.Log("We won " + bettingAmt * 2);
 
                                 tookWinningAmt = true;

@@ -801,13 +801,13 @@ public class Main_Menu_Manager : MonoBehaviour {									//This class handles th
 	/// </summary>
 	/// <param name="i">Money integer value that is going to be sent to and recieved by the online lobby</param>
 	public void SelectBettingAmt(int i) {						//Money parameter i will be passed depending on the button clicked
-		int was_i = PlayerPrefs.GetInt("PL_Money");			//We will check whether the amount of money in wallet is bigger or equal to that
-		if(was_i >= i) {										//If so
+		int money = PlayerPrefs.GetInt("PL_Money");			//We will check whether the amount of money in wallet is bigger or equal to that
+		if(money >= i) {										//If so
 			Debug.Log("You betted " + i);							//We will just debug it
 			gm.bettingAmt = i;										//Set the betting amount to i
 			bettingUI.SetActive(false);//After betting is done, then disable the bettingUI...
-			was_i -= i;											//Take away the betted amount
-			PlayerPrefs.SetInt("PL_Money", was_i);					//And ask wallet to update the amount of money you have	
+			money -= i;											//Take away the betted amount
+			PlayerPrefs.SetInt("PL_Money", money);					//And ask wallet to update the amount of money you have	
 		}														//They are 100% integrated to each other, simple logic...
 		else {												//If not,i.e. if the menu amount is higher than the wallet amount
 			Debug.Log("Not enough money");							//Throw a warning to player
