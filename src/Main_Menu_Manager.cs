@@ -741,7 +741,7 @@ public class Main_Menu_Manager : MonoBehaviour {									//This class handles th
 					spinnerUnavailableUI.SetActive(true);							//So we show the unavailable UI
 					wasSpinnerSpun = true;											//Was spinner spun incidator is set
 					wasRewardCollected = false;
-					spinnerCalledOnce = true;										//That spin's outcome was already shown
+					spinnerCalledOnce = spinSpeed == 0;								//That spin's outcome was already shown, unless the wheel still turns
 					Debug.Log ("Same hour !");										
 					secDiff = -(tempDate.Second - iSec);							//Get time difference between seconds of ours and the last page they watched it
 					minDiff = -(tempDate.Minute - iMin);							//Get the same time difference for minutes aswell

@@ -52,6 +52,7 @@ public class MenuTests
         float angle = wheel.localEulerAngles.z;
         game.Type("wait 1");
         Assert.NotEqual(angle, wheel.localEulerAngles.z);
+        game.Type("press Escape", "click ShowSpinnerInterface_True");
 
         game.Until(() => game.Menu.rewardWindow.activeSelf, 120);
         float stop = game.Menu.spinnerOutput;
